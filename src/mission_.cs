@@ -33,8 +33,8 @@ public class mission_ : MonoBehaviour {
 	//連續打到同個顏色超過3個  算1次
 	public static int KeepBall3MatchColor_;
 	/// <summary>
-	/// Length of the current same-colour run. It drops to 0 when the colour changes or the run
-	/// reaches 3.
+	/// Length of the current same-colour run. A change of colour starts a new run of 1, and the run
+	/// drops to 0 when it reaches 3.
 	/// </summary>
 	public static int Count3MatchColor=0;
 	public static balltype btTemp ;//暫存
@@ -214,7 +214,7 @@ public class mission_ : MonoBehaviour {
 		/*
 		 *keep ball  
 		 * */
-		if (ball._BallCase == BallCase.ball_Drop) {
+		if (ball._BallCase == BallCase.ball_Normal) {
 			KeepBallSum_ ++;
 			KeepBall_[((int)ball._BallType)]++;
 
@@ -235,7 +235,8 @@ public class mission_ : MonoBehaviour {
 				if(ball._BallType==btTemp){
 					Count3MatchColor++;
 				}else{
-					Count3MatchColor=0;
+					Count3MatchColor=1;
+					btTemp=ball._BallType;
 				}
 			}
 

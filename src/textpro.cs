@@ -33,13 +33,15 @@ public class textpro : MonoBehaviour {
 		// Launch angle in degrees from +x. For example, radius 45 gives 135°, aiming up and to the
 		// left.
 		Ang = 180 - radius;
-		// Each call negates g, so a second call restores the inspector sign.
-		g=g*-1;	
+		// g always points down, however often this runs.
+		g=-Mathf.Abs(g);	
 		startGuide=true;
 	}
 
 	public void Start_now() {
 			start=true;
+			// The flight keeps the previewed arc: it is not computed again from the moving object.
+			startGuide=false;
 	}
 
 
