@@ -44,7 +44,8 @@ public static class Program {
 	public static string Run( string command ){
 		string[] w = command.Trim().Split( ' ', StringSplitOptions.RemoveEmptyEntries );
 		float x, y;
-		GameObject ball = w.Length == 2 && int.TryParse( w[1], out int n ) && n >= 0 && n < Balls().Length ? Balls()[n] : null;
+		GameObject[] balls = Balls();
+		GameObject ball = w.Length == 2 && int.TryParse( w[1], out int n ) && n >= 0 && n < balls.Length ? balls[n] : null;
 		switch( w[0] ){
 		case "wait":
 			if( w.Length != 2 || !float.TryParse( w[1], out float seconds ) ) return "usage: wait SECONDS";
