@@ -262,12 +262,15 @@ public class CONTROLLER_ : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Staggers the clears by 0.1 s per index so each ball is scored in turn.
+	/// Staggers the clears by 0.1 s per index so each ball is scored in turn. The null check covers
+	/// balls dropped or tapped during the wait.
 	/// </summary>
 	IEnumerator Clearme( GameObject obj , int n ){
 		ball_ ball = obj.GetComponent<ball_>();
 		yield return new WaitForSeconds(0.1f*n);
-		CheckMatch( ball );
+		if( ball != null ){
+			CheckMatch( ball );
+		}
 	}
 	public void item_RainBow(){
 		WantBall = balltype.ball_itemRainBow;

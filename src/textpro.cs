@@ -117,6 +117,7 @@ public class textpro : MonoBehaviour {
 	
 	private void ELSE_TIME(){
 		start=false;
+		time_=0;
 		
 		// Once the arc ends, 2D physics gravity takes over.
 		if(this.gameObject.rigidbody2D!=null){

@@ -185,6 +185,10 @@ public class GameTests {
 		Assert.Equal( 2, CONTROLLER_.Live );
 		Assert.False( CONTROLLER_.ComboCuntinue );
 		Assert.Equal( Color.black, Gui()._Lives[2].color );
+		// A ball that lands while the auto-clear waits its turn is not scored as well.
+		int point = CONTROLLER_.Point;
+		Do( "key A", "land 1", "wait 0.5" );
+		Assert.Equal( new[]{ 2, point + 10, 1 }, new[]{ CONTROLLER_.Round, CONTROLLER_.Point, CONTROLLER_.Live } );
 	}
 
 	[Fact]
