@@ -27,7 +27,7 @@ public class CONTROLLER_ : MonoBehaviour {
 
 	static public bool dead = false;
 	static public bool playing  = false;
-	static public bool ComboCuntinue = true;
+	static public bool ComboContinue = true;
 	static public int ComboLevel = 0;
 	static public int Live = 0;
 	static public int Point = 0;
@@ -57,7 +57,7 @@ public class CONTROLLER_ : MonoBehaviour {
 		Point = 0;
 		Round = 0;
 		ComboLevel = 0;
-		ComboCuntinue = true;
+		ComboContinue = true;
 
 		// The round table and missions load only once per session; after a reload the game starts
 		// straight away with a new group of balls.
@@ -71,8 +71,8 @@ public class CONTROLLER_ : MonoBehaviour {
 	}
 
 	public void play( bool newmission ){
-		_AsdFuntion.ads.ShowAdmod( false );
-		UI_.RefeshLive( 0 );
+		_AsdFuntion.ads.ShowAdmob( false );
+		UI_.RefreshLive( 0 );
 		UI_.AddRound( 0 );
 		UI_.Addpoint( 0 );
 
@@ -94,7 +94,7 @@ public class CONTROLLER_ : MonoBehaviour {
 	}
 
 	public void resetCombo(){
-		ComboCuntinue = true;
+		ComboContinue = true;
 		ComboLevel = 0;
 	}
 	/// <summary>
@@ -102,14 +102,14 @@ public class CONTROLLER_ : MonoBehaviour {
 	/// the next guide colour.
 	/// </summary>
 	public void CutCombo(){
-		ComboCuntinue = false;
-		UI_.selectFristBall();
+		ComboContinue = false;
+		UI_.selectFirstBall();
 		ComboLevel = 0;
 	}
 
 	public void clickball(){
-		if( Raycast2D_MonitorClick_._ObjRaycasyHit.gameObject.tag == "ball" ){
-			ball_ ball = Raycast2D_MonitorClick_._ObjRaycasyHit.gameObject.GetComponent<ball_>();
+		if( Raycast2D_MonitorClick_._ObjRaycastHit.gameObject.tag == "ball" ){
+			ball_ ball = Raycast2D_MonitorClick_._ObjRaycastHit.gameObject.GetComponent<ball_>();
 			
 			mission_.Event_ClickBall(  ball );
 
@@ -128,7 +128,7 @@ public class CONTROLLER_ : MonoBehaviour {
 				Sound_.sound.Play( Sound_.sound._list._sound_Sfx_hitobs );
 				Destroy( ball.gameObject );
 				// A bomb takes all three lives at once.
-				con.UI_.RefeshLive( -3 );
+				con.UI_.RefreshLive( -3 );
 			}
 			if( ball._BallCase == BallCase.ball_Item ){
 				gen._effect( gen.effect_itemexp , ball.gameObject.transform.position );
@@ -164,7 +164,7 @@ public class CONTROLLER_ : MonoBehaviour {
 		// After the rainbow item, WantBall is ball_itemRainBow, which accepts any colour.
 		if( WantBall == ball._BallType || WantBall == balltype.ball_itemRainBow ){
 			ComboLevel++;
-			UI_.selectFristBall();
+			UI_.selectFirstBall();
 			matching = true;
 			mission_.Event_ClickBallMatch( ball );
 		}else{
@@ -190,12 +190,12 @@ public class CONTROLLER_ : MonoBehaviour {
 	public void HitDropBall( ball_ ball ){
 		if( !dead ){
 			Sound_.sound.Play( Sound_.sound._list._sound_Sfx_DropFill );
-			sheckcam( 0.2f );
+			shakecam( 0.2f );
 		}
 
 		CutCombo();
 		desball( ball.gameObject , false);
-		con.UI_.RefeshLive( -1 );
+		con.UI_.RefreshLive( -1 );
 		mission_.Event_hitLives();
 	}
 
@@ -214,7 +214,7 @@ public class CONTROLLER_ : MonoBehaviour {
 
 		if( GenBall.ListBall.Count == 0 ){
 			reload = true;
-			if( ComboCuntinue ){
+			if( ComboContinue ){
 				mission_.Event_Perfect();
 				gen._effect( gen.effect_Superexp ,ball.gameObject.transform.position );
 				Sound_.sound.Play( Sound_.sound._list._sound_Sfx_hitballPerfect );
@@ -280,7 +280,7 @@ public class CONTROLLER_ : MonoBehaviour {
 		}
 	}
 
-	public void sheckcam( float time ){
+	public void shakecam( float time ){
 		CAM.gameObject.transform.position = poststanCam;
 		iTween.ShakePosition( CAM.gameObject , Vector3.one*0.2f , time );
 	}

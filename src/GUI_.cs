@@ -70,7 +70,7 @@ public class GUI_ : MonoBehaviour {
 	/// Takes the head of the guide queue as the colour to tap next. When the queue is empty the
 	/// current-ball display is cleared.
 	/// </summary>
-	public void selectFristBall(){
+	public void selectFirstBall(){
 		if( ballGuideList.Count > 0 ){
 			_BallNow.gameObject.transform.localScale = Vector3.one;
 			iTween.ScaleFrom( _BallNow.gameObject , Vector3.zero , 0.4f );
@@ -105,7 +105,7 @@ public class GUI_ : MonoBehaviour {
 		mission_.mission.CheckEvent();
 	}
 
-	public void RefeshLive( int Hit ){
+	public void RefreshLive( int Hit ){
 		CONTROLLER_.Live += Hit;
 		// Exactly three life icons. The icons are repainted from Live on every change.
 		for( int n = 0 ; n < 3 ; n++ ){
@@ -135,7 +135,7 @@ public class GUI_ : MonoBehaviour {
 	}
 
 	void Dead(){
-		CONTROLLER_.con.sheckcam( 0 );
+		CONTROLLER_.con.shakecam( 0 );
 		Sound_.sound.Play( Sound_.sound._list._sound_Sfx_End );
 		CONTROLLER_.dead = true;
 

@@ -32,8 +32,8 @@ public class GenBall : MonoBehaviour {
 	
 	}
 
-	public void _effect( GameObject perfabs , Vector3 post ){
-		GameObject gameEffect = Instantiate( perfabs , post , Quaternion.identity ) as GameObject;
+	public void _effect( GameObject prefab , Vector3 post ){
+		GameObject gameEffect = Instantiate( prefab , post , Quaternion.identity ) as GameObject;
 		Destroy( gameEffect , 2 );
 	}
 
@@ -74,19 +74,19 @@ public class GenBall : MonoBehaviour {
 		}
 
 		CONTROLLER_.con.UI_.BallGuide();
-		StartCoroutine( CooldownShowBallGuid(1) );
+		StartCoroutine( CooldownShowBallGuide(1) );
 
 		// The gate closes after 0.15 s per ball plus 0.8 s; for 6 balls that is 1.7 s.
 		float timeCloseGen = RoundData_Now.CountBall*0.15f + 0.8f;
-		StartCoroutine( CloseDoll( timeCloseGen ) );
+		StartCoroutine( CloseDoor( timeCloseGen ) );
 	}
 	/// <summary>
 	/// The first guide colour is taken before any ball is thrown. Balls are then launched 0.1 s
 	/// apart.
 	/// </summary>
-	IEnumerator CooldownShowBallGuid( float time ){
+	IEnumerator CooldownShowBallGuide( float time ){
 		yield return new WaitForSeconds(time);
-		CONTROLLER_.con.UI_.selectFristBall();
+		CONTROLLER_.con.UI_.selectFirstBall();
 		for( int n = 0 ; n < CONTROLLER_.BallListNow.Count ; n++ ){
 			StartCoroutine( ballPull( 0.1f*n , BallCase.ball_Normal, CONTROLLER_.BallListNow[n] ) );
 		}
@@ -100,7 +100,7 @@ public class GenBall : MonoBehaviour {
 			extra( BALL  );
 		}
 	}
-	IEnumerator CloseDoll(  float time ){
+	IEnumerator CloseDoor(  float time ){
 		yield return new WaitForSeconds( time );
 		CONTROLLER_.con.UI_._LOSTER.Play("IN_"); 
 		CONTROLLER_.con.UI_._LOSTERcollision2d[0].collider2D.enabled = true;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 /// <summary>
 /// Tracks play counters for the three active missions and marks them finished. All state is static,
-/// and ClarDataMission resets it for each new selection.
+/// and ClearDataMission resets it for each new selection.
 /// </summary>
 public class mission_ : MonoBehaviour {
 	public static mission_ mission ;
@@ -51,9 +51,9 @@ public class mission_ : MonoBehaviour {
 	public static float RunTimeMax=0.0f;
 	public static bool isRunTimeFinish=false;
 
-	public static float RunTimeFriestHit=0.0f;
+	public static float RunTimeFirstHit=0.0f;
 	public static bool isHitLive=false;
-	public static float RunTimeFriestHitMax=0.0f;
+	public static float RunTimeFirstHitMax=0.0f;
 	public static bool isHitLiveFinish=false;
 
 
@@ -66,7 +66,7 @@ public class mission_ : MonoBehaviour {
 	//mission
 	public static List<MissionData>  MissionActiveList = new List<MissionData>();
 	public static List<int> easymission = new List<int>();
-	public static List<int> normailmission = new List<int>();
+	public static List<int> normalmission = new List<int>();
 	public static List<int> hardmission = new List<int>();
 
 	public static int[] MatchBall_= new int[6];  
@@ -84,7 +84,7 @@ public class mission_ : MonoBehaviour {
 	/// </summary>
 	public void readMission(){
 		easymission.Clear ();
-		normailmission.Clear ();
+		normalmission.Clear ();
 		hardmission.Clear ();
 		MissionDataList.Clear ();
 
@@ -106,7 +106,7 @@ public class mission_ : MonoBehaviour {
 				mdata._missiontype=missiontype.easy; 
 			}
 			if(line[2]=="normal"){
-				normailmission.Add (i);
+				normalmission.Add (i);
 				mdata._missiontype=missiontype.normal; 
 			}
 			if(line[2]=="hard"){
@@ -124,7 +124,7 @@ public class mission_ : MonoBehaviour {
 	/// only if such rows exist, and an empty difficulty list makes the indexing throw.
 	/// </summary>
 	public void selectMission(){
-		ClarDataMission ();//initial all var data
+		ClearDataMission ();//initial all var data
 		MissionActiveList.Clear ();
 		//select 1 missiondata from easy
 		int tempeasy=UnityEngine.Random.Range(0,easymission.Count);
@@ -134,8 +134,8 @@ public class mission_ : MonoBehaviour {
 		bool fintemp=false;
 		int tempnormal=  0;
 		while(fintemp==false){
-			tempnormal= UnityEngine.Random.Range(0,normailmission.Count);
-			if(MissionDataList[easymission[tempeasy]]._key != MissionDataList[normailmission[tempnormal]]._key){
+			tempnormal= UnityEngine.Random.Range(0,normalmission.Count);
+			if(MissionDataList[easymission[tempeasy]]._key != MissionDataList[normalmission[tempnormal]]._key){
 				fintemp=true;//done
 			}//if
 		}//while
@@ -149,7 +149,7 @@ public class mission_ : MonoBehaviour {
 		while(fintemp2==false){
 			temphard= UnityEngine.Random.Range(0,hardmission.Count);
 			if(MissionDataList[easymission[tempeasy]]._key != MissionDataList[hardmission[temphard]]._key 
-			   && MissionDataList[normailmission[tempnormal]]._key != MissionDataList[hardmission[temphard]]._key ){
+			   && MissionDataList[normalmission[tempnormal]]._key != MissionDataList[hardmission[temphard]]._key ){
 				fintemp2=true;//done
 			}//if
 		}//while
@@ -157,7 +157,7 @@ public class mission_ : MonoBehaviour {
 
 		//clone data to ActiveList
 		MissionData tempEasy =(MissionData)MissionDataList[easymission[tempeasy]].Clone();
-		MissionData tempnormal_ =(MissionData)MissionDataList[normailmission[tempnormal]].Clone();
+		MissionData tempnormal_ =(MissionData)MissionDataList[normalmission[tempnormal]].Clone();
 		MissionData temphard_ =(MissionData)MissionDataList[hardmission[temphard]].Clone();
 		
 		MissionActiveList.Add (tempEasy);
@@ -165,12 +165,12 @@ public class mission_ : MonoBehaviour {
 		MissionActiveList.Add (temphard_);
 
 		// Runs right after clearing so that "stay", "life" and "no_ground" copy their values into
-		// the timer maxima before Update counts. ClarDataMission leaves RunTimeMax and
+		// the timer maxima before Update counts. ClearDataMission leaves RunTimeMax and
 		// RunTimeGroundMax at zero.
 		CheckEvent ();
 	}
 
-	public void ClarDataMission(){
+	public void ClearDataMission(){
 		KeepBallSum_= 0   ;
 		KeepItemSum_=0;
 		for(int i=0;i<KeepBall_.Length;i++){
@@ -202,7 +202,7 @@ public class mission_ : MonoBehaviour {
 		RunTimeMax=0.0f;
 		isRunTimeFinish=false;
 		
-		RunTimeFriestHit=0.0f;
+		RunTimeFirstHit=0.0f;
 		isHitLive=false;
 		isHitLiveFinish=false;
 	
@@ -313,8 +313,8 @@ public class mission_ : MonoBehaviour {
 			}
 			//hit Live
 			if(isHitLive ==false && isHitLiveFinish ==false){
-				RunTimeFriestHit+=Time.deltaTime;
-				if(RunTimeFriestHit>=RunTimeFriestHitMax){
+				RunTimeFirstHit+=Time.deltaTime;
+				if(RunTimeFirstHit>=RunTimeFirstHitMax){
 					isHitLiveFinish=true;
 					CheckEvent();
 				}
@@ -440,7 +440,7 @@ public class mission_ : MonoBehaviour {
 							}
 							break;
 						case "life":
-							RunTimeFriestHitMax=tempMD._value;
+							RunTimeFirstHitMax=tempMD._value;
 							if(isHitLiveFinish ==true){
 								FinishMission (i);
 							}

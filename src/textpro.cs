@@ -24,7 +24,7 @@ public class textpro : MonoBehaviour {
 
 
 	float time_ ;
-	Vector2 PostionStart;
+	Vector2 PositionStart;
 
 	public int countLine;
 	
@@ -52,8 +52,8 @@ public class textpro : MonoBehaviour {
 	void Update () {
 		if (startGuide){
 
-			PostionStart.x=this.gameObject.transform.position.x ;
-			PostionStart.y=this.gameObject.transform.position.y ;
+			PositionStart.x=this.gameObject.transform.position.x ;
+			PositionStart.y=this.gameObject.transform.position.y ;
 	int	libunum=countLine;
 			
 			
@@ -80,7 +80,7 @@ public class textpro : MonoBehaviour {
 				float y = (u * Mathf.Sin (Ang * Mathf.PI/180)) * t + (1f / 2f) * g * Mathf.Pow (t, 2);
 				
 				
-				Vector3 vector3=new Vector3(PostionStart.x + x, PostionStart.y+y, 0);
+				Vector3 vector3=new Vector3(PositionStart.x + x, PositionStart.y+y, 0);
 				
 				this.gameObject.GetComponent<LineRenderer>().SetPosition(i, vector3);
 			}
@@ -92,10 +92,10 @@ public class textpro : MonoBehaviour {
 			if (time_ <= time_foc) {	
 				speed_horizontal = u * Mathf.Cos (Ang * Mathf.PI/180) * time_;
 				posme = this.gameObject.transform.position;
-				posme.x = PostionStart.x + speed_horizontal;
+				posme.x = PositionStart.x + speed_horizontal;
 				
 				speed_vertical = (u * Mathf.Sin (Ang * Mathf.PI/180)) * time_ + (1f / 2f) * g * Mathf.Pow (time_, 2);
-				posme.y = PostionStart.y + speed_vertical;
+				posme.y = PositionStart.y + speed_vertical;
 				transform.transform.position = posme;
 				
 			}else { 

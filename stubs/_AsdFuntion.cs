@@ -10,7 +10,7 @@ public class _AsdFuntion : MonoBehaviour {
 		ads = this;
 	}
 
-	public void ShowAdmod( bool show ){
+	public void ShowAdmob( bool show ){
 		banner = show;
 	}
 }

@@ -38,7 +38,7 @@ public class GameTests {
 
 	// Active missions as selectMission leaves them: counters cleared, then checked once.
 	static void Missions( params string[] keys ){
-		mission_.mission.ClarDataMission();
+		mission_.mission.ClearDataMission();
 		mission_.MissionActiveList.Clear();
 		foreach( string k in keys ){
 			string[] kv = k.Split( ' ' );
@@ -67,7 +67,7 @@ public class GameTests {
 	[Fact]
 	public void NewGameBeginsPausedWithThreeMissionsOnTheBoard(){
 		Open();
-		_AsdFuntion.ads.ShowAdmod( true );
+		_AsdFuntion.ads.ShowAdmob( true );
 		Do( "press Onplay" );
 		Assert.False( _AsdFuntion.ads.banner );
 		Assert.Equal( 0, Time.timeScale );
@@ -117,7 +117,7 @@ public class GameTests {
 		Ball( 0 )._BallType = balltype.ball_red;
 		Do( "tap 0" );
 		Assert.Equal( 10, CONTROLLER_.Point );
-		Assert.False( CONTROLLER_.ComboCuntinue );
+		Assert.False( CONTROLLER_.ComboContinue );
 		Do( "key D", "tap 0" );
 		Assert.Equal( balltype.ball_itemRainBow, CONTROLLER_.WantBall );
 		Assert.Equal( 30, CONTROLLER_.Point );
@@ -183,7 +183,7 @@ public class GameTests {
 		Assert.Equal( 3, CONTROLLER_.Live );
 		Do( "land 0" );
 		Assert.Equal( 2, CONTROLLER_.Live );
-		Assert.False( CONTROLLER_.ComboCuntinue );
+		Assert.False( CONTROLLER_.ComboContinue );
 		Assert.Equal( Color.black, Gui()._Lives[2].color );
 		// A ball that lands while the auto-clear waits its turn is not scored as well.
 		int point = CONTROLLER_.Point;
