@@ -33,7 +33,7 @@ public class CONTROLLER_ : MonoBehaviour {
 	static public int Point = 0;
 	static public int Round = 0;
 
-	static public bool loaddating = false;
+	static public bool dataLoaded = false;
 
 	Vector3 poststanCam = new Vector3(0, 0, -10);
 
@@ -61,10 +61,10 @@ public class CONTROLLER_ : MonoBehaviour {
 
 		// The round table and missions load only once per session; after a reload the game starts
 		// straight away with a new group of balls.
-		if( !loaddating ){
+		if( !dataLoaded ){
 			readDataRound();
 			mission_.mission.readMission();
-			loaddating = true;
+			dataLoaded = true;
 		}else{
 			play( true );
 		}
@@ -204,7 +204,7 @@ public class CONTROLLER_ : MonoBehaviour {
 	/// combo was never cut, the perfect effect replaces the normal hit sound.
 	/// </summary>
 	void desball( GameObject ball , bool match){
-		bool sucess = true;
+		bool showHit = true;
 		bool reload = false;
 
 		if( ball != null ){
@@ -218,10 +218,10 @@ public class CONTROLLER_ : MonoBehaviour {
 				mission_.Event_Perfect();
 				gen._effect( gen.effect_Superexp ,ball.gameObject.transform.position );
 				Sound_.sound.Play( Sound_.sound._list._sound_Sfx_hitballPerfect );
-				sucess = false;
+				showHit = false;
 			}
 		}
-		if( sucess ){
+		if( showHit ){
 			if( match ){
 				print ("Des:" + ComboLevel );
 				gen._effect( gen.effect_Perfeatexp ,ball.gameObject.transform.position );
@@ -306,8 +306,8 @@ public class CONTROLLER_ : MonoBehaviour {
 			_rd.ITEM_per  = System.Convert.ToInt32(data[3]);
 			_rd.ICE_per	  = System.Convert.ToInt32(data[4]);
 
-			int _round  = System.Convert.ToInt32(data[5]);
-			for( int n = 0 ; n < _round ; n++ ){
+			int repeat  = System.Convert.ToInt32(data[5]);
+			for( int n = 0 ; n < repeat ; n++ ){
 				RoundDataList.Add( _rd );
 			}
 		}

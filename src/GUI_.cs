@@ -182,7 +182,7 @@ public class GUI_ : MonoBehaviour {
 		Application.LoadLevel( 1 );
 	}
 	public void Home(){
-		CONTROLLER_.loaddating = false;
+		CONTROLLER_.dataLoaded = false;
 	}
 	public void pause(){
 		// Pausing works by freezing Unity time, so every WaitForSeconds coroutine stops as well.

@@ -44,10 +44,10 @@ public class GenBall : MonoBehaviour {
 		// The spawn x is random between the two postgen points, and the height is taken from the
 		// first.
 		post.x = Random.Range( postgen[0].position.x , postgen[1].position.x );
-		GameObject Gball =  Instantiate( prefabs_ball, post , Quaternion.identity) as GameObject;
-		Gball.GetComponent<ball_>().Init( bt , bc );
+		GameObject ball =  Instantiate( prefabs_ball, post , Quaternion.identity) as GameObject;
+		ball.GetComponent<ball_>().Init( bt , bc );
 
-		return Gball;
+		return ball;
 	}
 
 	public void Groupgenball(){
@@ -95,9 +95,9 @@ public class GenBall : MonoBehaviour {
 	IEnumerator ballPull( float time_ , BallCase bc , balltype bt ){
 		yield return new WaitForSeconds( time_ );
 		if( CONTROLLER_.playing ){
-			GameObject BALL = _genball( bc , bt );
-			ListBall.Add(BALL);
-			extra( BALL  );
+			GameObject ball = _genball( bc , bt );
+			ListBall.Add(ball);
+			extra( ball  );
 		}
 	}
 	IEnumerator CloseDoor(  float time ){
@@ -149,20 +149,20 @@ public class GenBall : MonoBehaviour {
 		// Each ball rolls separately for ice, a bomb and an item, each as a percentage from 0 to
 		// 99.
 		if( Random.Range( 0 , 100 ) < RoundData_Now.ICE_per ){
-			obj.GetComponent<ball_>().isHaveICE();
+			obj.GetComponent<ball_>().AddICE();
 		}
 		if( Random.Range( 0 , 100 ) < RoundData_Now.OBS_per ){
 			CONTROLLER_.ExtraList.Add( _genball( BallCase.ball_Obs , balltype.ball_Boom ) );
 		}
 		if( Random.Range( 0 , 100 ) < RoundData_Now.ITEM_per ){
-			int boostype = Random.Range( 0 , 3 );
-			if( boostype == 0 ){			//AutoClear
+			int itemtype = Random.Range( 0 , 3 );
+			if( itemtype == 0 ){			//AutoClear
 				CONTROLLER_.ExtraList.Add( _genball( BallCase.ball_Item , balltype.ball_AutoClear ) );
 			}
-			if( boostype == 1 ){			//RainBow
+			if( itemtype == 1 ){			//RainBow
 				CONTROLLER_.ExtraList.Add( _genball( BallCase.ball_Item , balltype.ball_itemRainBow ) );
 			}
-			if( boostype == 2 ){			//stop
+			if( itemtype == 2 ){			//stop
 				CONTROLLER_.ExtraList.Add( _genball( BallCase.ball_Item , balltype.ball_itemSlow ) );
 			}
 		}

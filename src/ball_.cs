@@ -61,7 +61,7 @@ public class ball_ : MonoBehaviour {
 	/// <summary>
 	/// Replaces any ice already on the ball so it never carries more than one ice object.
 	/// </summary>
-	public void isHaveICE(){
+	public void AddICE(){
 		if( ICE != null ){
 			Destroy( ICE );
 		}

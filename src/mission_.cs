@@ -127,38 +127,38 @@ public class mission_ : MonoBehaviour {
 		ClearDataMission ();//initial all var data
 		MissionActiveList.Clear ();
 		//select 1 missiondata from easy
-		int tempeasy=UnityEngine.Random.Range(0,easymission.Count);
+		int pickEasy=UnityEngine.Random.Range(0,easymission.Count);
 
 		//select 1 missiondata from normal
 		//Keep key not the same
-		bool fintemp=false;
-		int tempnormal=  0;
-		while(fintemp==false){
-			tempnormal= UnityEngine.Random.Range(0,normalmission.Count);
-			if(MissionDataList[easymission[tempeasy]]._key != MissionDataList[normalmission[tempnormal]]._key){
-				fintemp=true;//done
+		bool foundNormal=false;
+		int pickNormal=  0;
+		while(foundNormal==false){
+			pickNormal= UnityEngine.Random.Range(0,normalmission.Count);
+			if(MissionDataList[easymission[pickEasy]]._key != MissionDataList[normalmission[pickNormal]]._key){
+				foundNormal=true;//done
 			}//if
 		}//while
 
 		//select 1 missiondata from hard
 		//Keep key not the same 
-		bool fintemp2=false;
-		int temphard= UnityEngine.Random.Range(0,hardmission.Count);
+		bool foundHard=false;
+		int pickHard= UnityEngine.Random.Range(0,hardmission.Count);
 		
 		
-		while(fintemp2==false){
-			temphard= UnityEngine.Random.Range(0,hardmission.Count);
-			if(MissionDataList[easymission[tempeasy]]._key != MissionDataList[hardmission[temphard]]._key 
-			   && MissionDataList[normalmission[tempnormal]]._key != MissionDataList[hardmission[temphard]]._key ){
-				fintemp2=true;//done
+		while(foundHard==false){
+			pickHard= UnityEngine.Random.Range(0,hardmission.Count);
+			if(MissionDataList[easymission[pickEasy]]._key != MissionDataList[hardmission[pickHard]]._key 
+			   && MissionDataList[normalmission[pickNormal]]._key != MissionDataList[hardmission[pickHard]]._key ){
+				foundHard=true;//done
 			}//if
 		}//while
 
 
 		//clone data to ActiveList
-		MissionData tempEasy =(MissionData)MissionDataList[easymission[tempeasy]].Clone();
-		MissionData tempnormal_ =(MissionData)MissionDataList[normalmission[tempnormal]].Clone();
-		MissionData temphard_ =(MissionData)MissionDataList[hardmission[temphard]].Clone();
+		MissionData tempEasy =(MissionData)MissionDataList[easymission[pickEasy]].Clone();
+		MissionData tempnormal_ =(MissionData)MissionDataList[normalmission[pickNormal]].Clone();
+		MissionData temphard_ =(MissionData)MissionDataList[hardmission[pickHard]].Clone();
 		
 		MissionActiveList.Add (tempEasy);
 		MissionActiveList.Add (tempnormal_);

@@ -11,12 +11,12 @@ public class textpro : MonoBehaviour {
 	public float radius;
 	public float deltra_rang;
 	Vector3 posme;
-	float speed_horizontal ;
-	float speed_vertical ;
+	float distance_horizontal ;
+	float distance_vertical ;
 	float Sx ;
 	float Sy ;
 	float Ang = 0;
-	float time_foc;
+	float time_flight;
 	float u;
 	bool start;
 
@@ -65,8 +65,8 @@ public class textpro : MonoBehaviour {
 			// Flight time for the arc to pass through (Sx, Sy), from Sy = Sx·tan(Ang) + ½g t². It
 			// is NaN when the root's argument is negative. Example: Ang 135, Sx -2, Sy 0 and g
 			// -9.8 give about 0.64 s, with u about 4.43.
-			time_foc = Mathf.Sqrt (2 * ( Sy - Sx * Mathf.Tan (Ang * Mathf.PI / 180)) / g);
-			u = Sx / ( time_foc * Mathf.Cos( Ang * Mathf.PI/180));
+			time_flight = Mathf.Sqrt (2 * ( Sy - Sx * Mathf.Tan (Ang * Mathf.PI / 180)) / g);
+			u = Sx / ( time_flight * Mathf.Cos( Ang * Mathf.PI/180));
 			
 			for (int i = 0; i < libunum; i++){
 				
@@ -89,18 +89,18 @@ public class textpro : MonoBehaviour {
 		if (start) {
 			
 			time_ += Time.deltaTime;
-			if (time_ <= time_foc) {	
-				speed_horizontal = u * Mathf.Cos (Ang * Mathf.PI/180) * time_;
+			if (time_ <= time_flight) {	
+				distance_horizontal = u * Mathf.Cos (Ang * Mathf.PI/180) * time_;
 				posme = this.gameObject.transform.position;
-				posme.x = PositionStart.x + speed_horizontal;
+				posme.x = PositionStart.x + distance_horizontal;
 				
-				speed_vertical = (u * Mathf.Sin (Ang * Mathf.PI/180)) * time_ + (1f / 2f) * g * Mathf.Pow (time_, 2);
-				posme.y = PositionStart.y + speed_vertical;
+				distance_vertical = (u * Mathf.Sin (Ang * Mathf.PI/180)) * time_ + (1f / 2f) * g * Mathf.Pow (time_, 2);
+				posme.y = PositionStart.y + distance_vertical;
 				transform.transform.position = posme;
 				
 			}else { 
 				
-				ELSE_TIME();
+				EndFlight();
 			}
 		}
 		
@@ -115,7 +115,7 @@ public class textpro : MonoBehaviour {
 	
 
 	
-	private void ELSE_TIME(){
+	private void EndFlight(){
 		start=false;
 		time_=0;
 		

@@ -11,7 +11,7 @@ public class GameTests {
 
 	// A new session: the scene loads the tables and waits for play.
 	static void Open(){
-		CONTROLLER_.loaddating = false;
+		CONTROLLER_.dataLoaded = false;
 		GenBall.ListBall.Clear();
 		CONTROLLER_.ExtraList.Clear();
 		UIItemSlot.draggedItem = null;
@@ -140,7 +140,7 @@ public class GameTests {
 	public void IceTakesTwoTaps(){
 		Play();
 		int n = Wanted();
-		Ball( n ).isHaveICE();
+		Ball( n ).AddICE();
 		Do( "tap " + n );
 		Assert.Equal( 3, Program.Balls().Length );
 		Assert.True( Ball( n ).ICE == null );
@@ -235,7 +235,7 @@ public class GameTests {
 	public void TapMissionsFinishOnceEach(){
 		Play();
 		balltype first = CONTROLLER_.WantBall;
-		Ball( 0 ).isHaveICE();
+		Ball( 0 ).AddICE();
 		Do( "bounce 1" );
 		Missions( "kill_sum 3", "kill_" + Colour( first ), "match_" + Colour( first ), "hit_ice", "from_ground", "perfect" );
 		while( CONTROLLER_.Round == 1 ) Do( "tap " + Wanted() );
