@@ -216,7 +216,7 @@ public class CONTROLLER_ : MonoBehaviour {
 			reload = true;
 			if( ComboContinue ){
 				mission_.Event_Perfect();
-				gen._effect( gen.effect_Superexp ,ball.gameObject.transform.position );
+				gen._effect( gen.effect_Superexp ,ball.transform.position );
 				Sound_.sound.Play( Sound_.sound._list._sound_Sfx_hitballPerfect );
 				showHit = false;
 			}
@@ -224,7 +224,7 @@ public class CONTROLLER_ : MonoBehaviour {
 		if( showHit ){
 			if( match ){
 				print ("Des:" + ComboLevel );
-				gen._effect( gen.effect_Perfeatexp ,ball.gameObject.transform.position );
+				gen._effect( gen.effect_Perfeatexp ,ball.transform.position );
 				if( ComboLevel > 0 ){
 					// The match sound is chosen by combo level, so the sound list needs at least
 					// as many entries as the largest group size.
@@ -243,7 +243,7 @@ public class CONTROLLER_ : MonoBehaviour {
 	}
 	public void item_stop(){
 		for( int n = 0 ; n < GenBall.ListBall.Count ; n++ ){
-			StartCoroutine( stopme( GenBall.ListBall[n].gameObject.rigidbody2D ) );
+			StartCoroutine( stopme( GenBall.ListBall[n].rigidbody2D ) );
 		}
 	}
 	/// <summary>
@@ -258,7 +258,7 @@ public class CONTROLLER_ : MonoBehaviour {
 	}
 	public void item_autoclear(){
 		for( int n = 0 ; n < GenBall.ListBall.Count ; n++ ){
-			StartCoroutine( Clearme( GenBall.ListBall[n].gameObject , n ) );
+			StartCoroutine( Clearme( GenBall.ListBall[n] , n ) );
 		}
 	}
 	/// <summary>

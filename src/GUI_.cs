@@ -39,7 +39,7 @@ public class GUI_ : MonoBehaviour {
 	IEnumerator genGuide( int n ){
 		yield return new WaitForSeconds(0.1f*n);
 		if( CONTROLLER_.playing ){
-			GameObject guide =  Instantiate( _prefabsGuide, _postTranGen.transform.localPosition , Quaternion.identity) as GameObject;
+			GameObject guide =  Instantiate( _prefabsGuide, _postTranGen.localPosition , Quaternion.identity) as GameObject;
 			guide.transform.parent = _grid.transform;
 
 			guide.transform.position = _postTranGen.position;

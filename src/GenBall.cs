@@ -135,11 +135,11 @@ public class GenBall : MonoBehaviour {
 		CONTROLLER_.con.UI_._LOSTERcollision2d[0].collider2D.enabled = false;
 		CONTROLLER_.con.UI_._LOSTERcollision2d[1].collider2D.enabled = false;
 		for( int n = 0 ; n < CONTROLLER_.ExtraList.Count ; n++ ){
-			if( CONTROLLER_.ExtraList[n].gameObject != null ){
-				CONTROLLER_.ExtraList[n].gameObject.rigidbody2D.isKinematic = true;
-				CONTROLLER_.ExtraList[n].gameObject.collider2D.enabled = false;
-				iTween.ScaleTo( CONTROLLER_.ExtraList[n].gameObject , Vector3.zero , 0.3f );
-				Destroy( CONTROLLER_.ExtraList[n].gameObject , 0.4f );
+			if( CONTROLLER_.ExtraList[n] != null ){
+				CONTROLLER_.ExtraList[n].rigidbody2D.isKinematic = true;
+				CONTROLLER_.ExtraList[n].collider2D.enabled = false;
+				iTween.ScaleTo( CONTROLLER_.ExtraList[n] , Vector3.zero , 0.3f );
+				Destroy( CONTROLLER_.ExtraList[n] , 0.4f );
 			}
 		}
 		CONTROLLER_.ExtraList.Clear();

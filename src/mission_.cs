@@ -156,13 +156,9 @@ public class mission_ : MonoBehaviour {
 
 
 		//clone data to ActiveList
-		MissionData tempEasy =(MissionData)MissionDataList[easymission[pickEasy]].Clone();
-		MissionData tempnormal_ =(MissionData)MissionDataList[normalmission[pickNormal]].Clone();
-		MissionData temphard_ =(MissionData)MissionDataList[hardmission[pickHard]].Clone();
-		
-		MissionActiveList.Add (tempEasy);
-		MissionActiveList.Add (tempnormal_);
-		MissionActiveList.Add (temphard_);
+		MissionActiveList.Add ((MissionData)MissionDataList[easymission[pickEasy]].Clone());
+		MissionActiveList.Add ((MissionData)MissionDataList[normalmission[pickNormal]].Clone());
+		MissionActiveList.Add ((MissionData)MissionDataList[hardmission[pickHard]].Clone());
 
 		// Runs right after clearing so that "stay", "life" and "no_ground" copy their values into
 		// the timer maxima before Update counts. ClearDataMission leaves RunTimeMax and

@@ -54,7 +54,6 @@ public class textpro : MonoBehaviour {
 
 			PositionStart.x=this.gameObject.transform.position.x ;
 			PositionStart.y=this.gameObject.transform.position.y ;
-	int	libunum=countLine;
 			
 			
 			if(target!=null){
@@ -68,11 +67,11 @@ public class textpro : MonoBehaviour {
 			time_flight = Mathf.Sqrt (2 * ( Sy - Sx * Mathf.Tan (Ang * Mathf.PI / 180)) / g);
 			u = Sx / ( time_flight * Mathf.Cos( Ang * Mathf.PI/180));
 			
-			for (int i = 0; i < libunum; i++){
+			for (int i = 0; i < countLine; i++){
 				
 				// Points are spaced evenly from 0 to Sx. countLine must be at least 2, and the
 				// LineRenderer needs at least countLine vertices.
-				float x = i * Sx / (libunum-1);
+				float x = i * Sx / (countLine-1);
 				
 				float t = x / (u * Mathf.Cos (Ang * Mathf.PI/180));
 				
@@ -96,7 +95,7 @@ public class textpro : MonoBehaviour {
 				
 				distance_vertical = (u * Mathf.Sin (Ang * Mathf.PI/180)) * time_ + (1f / 2f) * g * Mathf.Pow (time_, 2);
 				posme.y = PositionStart.y + distance_vertical;
-				transform.transform.position = posme;
+				transform.position = posme;
 				
 			}else { 
 				
